@@ -7,6 +7,12 @@ namespace Tool
 {
     public class Common
     {
+        static Common()
+        {
+            //.NET 默认没有 GB2312 编码，注册代码页编码提供程序
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
         public static string FormatDate(object objDate)
         {
             if (objDate == null)
@@ -151,7 +157,7 @@ namespace Tool
                             break;
                         }
                     }
-                    byte[] bytes1 = System.Text.Encoding.Default.GetBytes(str); //计算字符串实际长度
+                    byte[] bytes1 = System.Text.Encoding.GetEncoding("GB2312").GetBytes(str); //计算字符串实际长度
                     if (bytes1.Length > len)
                         C_str = C_str + "...";
                 }
@@ -207,7 +213,7 @@ namespace Tool
                     }
                     if (IsPoint)
                     {
-                        byte[] bytes1 = System.Text.Encoding.Default.GetBytes(Str); //计算字符串实际长度
+                        byte[] bytes1 = System.Text.Encoding.GetEncoding("GB2312").GetBytes(Str); //计算字符串实际长度
                         if (bytes1.Length > Len)
                             C_Str = C_Str + "...";
                     }

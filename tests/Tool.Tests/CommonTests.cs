@@ -47,6 +47,9 @@ namespace Tool.Tests
             Assert.Equal("abcd...", Common.CutString("abcdef", 3, true));
             Assert.Equal("abcd", Common.CutString("abcdef", 3, false));
             Assert.Equal("abc", Common.CutString("abc", 3, true));
+            Assert.Equal("中文", Common.CutString("中文", 5));
+            Assert.Equal("中文", Common.CutString("中文", 5, true));
+            Assert.Equal("中文测...", Common.CutString("中文测试", 5));
         }
 
         [Fact]

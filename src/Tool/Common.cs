@@ -21,7 +21,10 @@ namespace Tool
             }
 
             DateTime time;
-            DateTime.TryParse(Convert.ToString(objDate), out time);
+            if (!DateTime.TryParse(Convert.ToString(objDate), out time))
+            {
+                return "";
+            }
 
             return time.ToString("yyyy-MM-dd");
         }
@@ -34,7 +37,10 @@ namespace Tool
             }
 
             DateTime time;
-            DateTime.TryParse(Convert.ToString(objDate), out time);
+            if (!DateTime.TryParse(Convert.ToString(objDate), out time))
+            {
+                return "";
+            }
 
             return time.ToString(format);
         }

@@ -13,6 +13,8 @@ namespace Tool.Tests
             Assert.Equal("2024年03月05日", Common.FormatDate(new DateTime(2024, 3, 5), "yyyy年MM月dd日"));
             Assert.Equal("", Common.FormatDate(null));
             Assert.Equal("", Common.FormatDate(null, "yyyy"));
+            Assert.Equal("", Common.FormatDate(""));
+            Assert.Equal("", Common.FormatDate("abc", "yyyy"));
         }
 
         [Fact]

@@ -19,7 +19,7 @@ namespace Tool
                 int port = 25;
                 if (ConfigurationManager.AppSettings["SmtpServerPort"] != null)
                 {
-                    int.TryParse(Convert.ToString(ConfigurationManager.AppSettings["SmtpServerPort"]), out port);
+                    int.TryParse(ConfigurationManager.AppSettings["SmtpServerPort"], out port);
                 }
                 return port;
             }

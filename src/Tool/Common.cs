@@ -115,7 +115,7 @@ namespace Tool
         /// </summary>
         public static string HtmlToText(string str)
         {
-            if (str != null && str.ToString() != "")
+            if (str != null && str != "")
             {
                 str = str.Replace("<![CDATA[MMS::", "").Replace("::MMS]]>", "");
                 str = str.Replace("//<![CDATA[", "").Replace("//]]>", "");
@@ -133,7 +133,7 @@ namespace Tool
         /// <returns></returns>
         public static string CutString(string str, int len)
         {
-            if (str != null && str.ToString() != "")
+            if (str != null && str != "")
             {
                 str = str.Replace("<![CDATA[MMS::", "").Replace("::MMS]]>", "");//去掉MMS:://
                 str = str.Replace("&nbsp;", " ");//&nbsp转为空格，如果把空格去掉不行
@@ -187,7 +187,7 @@ namespace Tool
         /// <returns></returns>
         public static string CutString(string Str, int Len, bool IsPoint)
         {
-            if (Str != null && Str.ToString() != "")
+            if (Str != null && Str != "")
             {
                 Str = Str.Replace("<![CDATA[MMS::", "").Replace("::MMS]]>", "");//去掉MMS:://
                 Str = Str.Replace("&nbsp;", " ");//&nbsp转为空格，如果把空格去掉不行

@@ -56,8 +56,7 @@ namespace Tool
             }
 
             string[] strs = new string[] { "'", ",", ">", "<", "=", ";", "\"", "--" };
-            int i;
-            for (i = 0; i < strs.Length; i++)
+            for (int i = 0; i < strs.Length; i++)
             {
                 value = value.Replace(strs[i], "");
             }
